@@ -86,6 +86,26 @@ namespace ElleLia.Tests
         }
 
         [Fact]
+        public void MemoryPoolHandsOutFreeObjectsAndGrowsWhenFull()
+        {
+            int l_created = 0;
+            var l_pool = new MemoryPool<object>(2, () => { l_created++; return new object(); }, 3);
+            object l_first = l_pool.Get();
+            object l_second = l_pool.Get();
+
+            Assert.NotSame(l_first, l_second);
+            Assert.True(l_pool.Release(l_first));
+            Assert.False(l_pool.Release(new object()));
+            Assert.Same(l_first, l_pool.Get());
+
+            object l_grown = l_pool.Get();
+            Assert.NotNull(l_grown);
+            Assert.NotSame(l_first, l_grown);
+            Assert.NotSame(l_second, l_grown);
+            Assert.Equal(5, l_created);
+        }
+
+        [Fact]
         public void NewUuidIsAGuidOutsideTheLookup()
         {
             var l_lookup = new List<string> { Guid.NewGuid().ToString(), Guid.NewGuid().ToString() };

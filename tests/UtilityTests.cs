@@ -4,7 +4,11 @@ using System.Linq;
 using System.Reflection;
 using ElleLia.Utility;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
+
+// The engine's state (scene, main camera, colliders, mouse, event system) is shared.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ElleLia.Tests
 {
@@ -45,6 +49,55 @@ namespace ElleLia.Tests
             Assert.Equal("ff0010", new Color32(255, 0, 16, 128).ToHex());
             Assert.Equal("ff001080", new Color32(255, 0, 16, 128).ToHex(true));
             Assert.Equal("ff0000ff", new Color(2f, -1f, 0f, 1f).ToHex(true));
+        }
+
+        [Fact]
+        public void GameObjectHelpersSetLayersNamePathsAndInstantiate()
+        {
+            SceneManager.SetActiveScene(new Scene { name = "Scene" });
+            var l_root = new GameObject("Root");
+            var l_child = new GameObject("Child");
+            var l_grandChild = new GameObject("GrandChild");
+            l_child.transform.parent = l_root.transform;
+            l_grandChild.transform.parent = l_child.transform;
+
+            l_root.ChangeChildrenLayer(5);
+            Assert.All(new[] { l_root, l_child, l_grandChild }, p_object => Assert.Equal(5, p_object.layer));
+
+            Assert.Equal("Scene/Root", l_root.GetPathOnScene());
+            Assert.Equal("Scene/Root/Child", l_child.GetPathOnScene());
+
+            l_root.transform.position = new Vector3(10f, 0f, 0f);
+            GameObject l_instance = GameObjectExtensions.EditorInstantiate(l_child, new Vector3(1f, 2f, 3f), Quaternion.Euler(0f, 90f, 0f), l_root.transform);
+            Assert.Same(l_root.transform, l_instance.transform.parent);
+            Assert.Equal(0f, Vector3.Distance(new Vector3(1f, 2f, 3f), l_instance.transform.position), 4);
+            Assert.Equal(90f, l_instance.transform.eulerAngles.y, 3);
+        }
+
+        [Fact]
+        public void PoissonDiscRingKeepsPointsInTheRingAndApart()
+        {
+            var l_ring = new PoissonDiscRing { RadiusBetweenPoints = 2f, InnerRadius = 3f, OuterRadius = 10f };
+
+            // A fault in the grid shows in most runs, not in all.
+            for (int l_run = 0; l_run < 10; l_run++)
+            {
+                l_ring.Reset();
+                List<Vector2> l_points = l_ring.Sample().ToList();
+
+                Assert.NotEmpty(l_points);
+                Assert.All(l_points, p_point => Assert.InRange(Mathf.Sqrt(p_point.sqrMagnitude), 3f - 1e-4f, 10f + 1e-4f));
+                for (int i = 0; i < l_points.Count; i++)
+                    for (int j = i + 1; j < l_points.Count; j++)
+                        Assert.True((l_points[i] - l_points[j]).sqrMagnitude >= 4f - 1e-4f);
+            }
+        }
+
+        [Fact]
+        public void CheckIsEditorOutsideTheEditorThrowsOrReturnsFalse()
+        {
+            Assert.Throws<Exception>(() => Validator.CheckIsEditor());
+            Assert.False(Validator.CheckIsEditor(false));
         }
 
         [Fact]

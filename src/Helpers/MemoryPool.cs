@@ -3,7 +3,8 @@ using System;
 namespace ElleLia.Helpers
 {
     /// <summary>
-    /// Fixed-size pool of factory-created objects, with every slot filled up front.
+    /// Pool of factory-created objects, with every slot filled up front, that grows by the
+    /// recharge size when every slot is in use.
     /// </summary>
     public class MemoryPool<T> where T : class
     {
@@ -28,8 +29,8 @@ namespace ElleLia.Helpers
         }
 
         /// <summary>
-        /// Searches from the last slot handed out. Returns null when every slot is in use, because
-        /// the pool does not grow here.
+        /// Searches from the last slot handed out. When every slot is in use, the pool grows and one
+        /// of the new objects is handed out.
         /// </summary>
         public T Get()
         {
@@ -49,7 +50,8 @@ namespace ElleLia.Helpers
                 return returnObject;
             }
 
-            return default(T);
+            RechargeElements();
+            return Get();
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace ElleLia.Utility
         {
             // The root level is named by the scene, so paths look like "Scene/Root/Child".
             if (p_gameObject.transform.parent == null)
-                return p_gameObject.scene.name;
+                return p_gameObject.scene.name + @"/" + p_gameObject.name;
 
 
 

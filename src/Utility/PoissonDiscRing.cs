@@ -157,10 +157,8 @@ namespace ElleLia.Utility
         private Vector2 AddSample(Vector2 p_sample)
         {
             _samples.Add(p_sample);
-            // Cell index is computed from the grid centre, truncating toward zero, which differs
-            // from the offset mapping in IsSampleFarEnough for negative coordinates.
-            int x = (int)(_grid.GetLength(0) / 2f) + (int)(p_sample.x / _cellSize);
-            int y = (int)(_grid.GetLength(1) / 2f) + (int)(p_sample.y / _cellSize);
+            int x = (int)((p_sample.x + OuterRadius) / _cellSize);
+            int y = (int)((p_sample.y + OuterRadius) / _cellSize);
             _grid[x, y] = p_sample;
 
             return p_sample;
