@@ -53,6 +53,15 @@ namespace ElleLia.Tests
         }
 
         [Fact]
+        public void IntQuotientByAMemberReturningZeroThrows()
+        {
+            IntDelegate l_ints = () => 4;
+            l_ints += () => 0;
+
+            Assert.Throws<DivideByZeroException>(() => l_ints.InvokeAllMembers(MathDelegateOperation.Quotient));
+        }
+
+        [Fact]
         public void EnumeratorDelegateYieldsEachMemberInOrder()
         {
             IEnumerator l_first = new[] { 1 }.GetEnumerator();
@@ -127,6 +136,16 @@ namespace ElleLia.Tests
             Assert.Null(ValueGetter.GetItem<Uri>(l_items, false));
             Assert.Null(ValueGetter.GetItem<string>(null, true));
             Assert.Null(ValueGetter.GetItems<string>(new object[0], true));
+        }
+
+        [Fact]
+        public void ValueGetterThrowsWhenNoneFoundAndAskedTo()
+        {
+            var l_items = new object[] { 1, 2.5 };
+
+            Assert.Throws<NullReferenceException>(() => ValueGetter.GetItem<string>(l_items, true));
+            Assert.Throws<NullReferenceException>(() => ValueGetter.GetItems<string>(l_items, true));
+            Assert.Empty(ValueGetter.GetItems<string>(l_items, false));
         }
     }
 }

@@ -28,6 +28,17 @@ namespace ElleLia.Tests
         }
 
         [Fact]
+        public void SafeInvokeStopsAndFailsWhenBreakingOnAnException()
+        {
+            var l_ran = new List<int>();
+            Action l_action = () => throw new InvalidOperationException();
+            l_action += () => l_ran.Add(2);
+
+            Assert.False(l_action.SafeInvoke(true));
+            Assert.Empty(l_ran);
+        }
+
+        [Fact]
         public void CollectionHelpersShuffleCheckListsAndGroupValues()
         {
             var l_list = Enumerable.Range(0, 50).ToList();

@@ -68,7 +68,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// This object's components of type T, then its descendants' in depth-first order.
+        /// This object's components of type T, then its descendants' in depth-first order. The
+        /// stand-in has no inactive objects, so all are included.
         /// </summary>
         public T[] GetComponentsInChildren<T>(bool p_includeInactive)
         {
