@@ -139,15 +139,18 @@ namespace ElleLia.Tests
             Transform l_inner = new GameObject("Inner").transform;
             l_outer.parent = l_root;
             l_inner.parent = l_outer;
-            TransformReparent l_reparent = Reparent(l_inner, l_outer);
 
-            l_reparent.Reparent();
-            Assert.Same(l_root, l_inner.parent);
-            Assert.Same(l_inner, l_outer.parent);
+            // The direct child is child01 first, then child02.
+            foreach (TransformReparent l_reparent in new[] { Reparent(l_inner, l_outer), Reparent(l_outer, l_inner) })
+            {
+                l_reparent.Reparent();
+                Assert.Same(l_root, l_inner.parent);
+                Assert.Same(l_inner, l_outer.parent);
 
-            l_reparent.Reparent();
-            Assert.Same(l_root, l_outer.parent);
-            Assert.Same(l_outer, l_inner.parent);
+                l_reparent.Reparent();
+                Assert.Same(l_root, l_outer.parent);
+                Assert.Same(l_outer, l_inner.parent);
+            }
         }
     }
 }

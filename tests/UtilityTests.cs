@@ -102,6 +102,15 @@ namespace ElleLia.Tests
                     for (int j = i + 1; j < l_points.Count; j++)
                         Assert.True((l_points[i] - l_points[j]).sqrMagnitude >= 4f - 1e-4f);
             }
+
+            // Empty cells must not count as points at the origin: past the unchecked first point,
+            // a full disc gets points near its centre too (in all but a few runs in a thousand).
+            var l_disc = new PoissonDiscRing { RadiusBetweenPoints = 1f, InnerRadius = 0f, OuterRadius = 5f };
+            Assert.Contains(true, Enumerable.Range(0, 5).Select(p_run =>
+            {
+                l_disc.Reset();
+                return l_disc.Sample().Skip(1).Any(p_point => p_point.sqrMagnitude < 1f);
+            }));
         }
 
         [Fact]

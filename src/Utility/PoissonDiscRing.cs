@@ -15,7 +15,7 @@ namespace ElleLia.Utility
         /// Candidates tried around one active sample before that sample is retired.
         /// </summary>
         const int _attemptsBeforeFailure = 30;
-        Vector2[,] _grid;
+        Vector2?[,] _grid;
         float _radiusBetweenPointsPow;
         float _innerRadiusPow;
         float _outerRadiusPow;
@@ -110,7 +110,7 @@ namespace ElleLia.Utility
             // The grid spans the full square of side 2*OuterRadius. Example: OuterRadius 1 and
             // cell 0.707 give ceil(2.83) = 3 cells per side.
             var sideLength = Mathf.CeilToInt(2 * OuterRadius / _cellSize);
-            _grid = new Vector2[sideLength, sideLength];
+            _grid = new Vector2?[sideLength, sideLength];
         }
 
         private bool CheckSample(Vector2 p_sample)
@@ -142,9 +142,8 @@ namespace ElleLia.Utility
             {
                 for (var j = Math.Max(0, y - 2); j <= Math.Min(_grid.GetLength(1) - 1, y + 2); ++j)
                 {
-                    // Empty cells hold Vector2.zero, so a candidate closer than r to the origin is
-                    // also rejected.
-                    var sqrMagnitude = (_grid[i, j] - p_sample).sqrMagnitude;
+                    // Empty cells hold null, so the comparison below is false for them.
+                    var sqrMagnitude = (_grid[i, j] - p_sample)?.sqrMagnitude;
 
                     if (sqrMagnitude < _radiusBetweenPointsPow)
                         return false;

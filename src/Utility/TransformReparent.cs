@@ -24,8 +24,18 @@ namespace ElleLia.Utility
             else
                 _childParent = _child01.parent;
 
-            _child01.parent = _child02.parent;
-            _child02.parent = _childParent;
+            if (_child02.parent == _child01)
+            {
+                // child02 is a direct child of child01: it is lifted into child01's place first,
+                // so child01 can go under it without making a cycle.
+                _child02.parent = _childParent;
+                _child01.parent = _child02;
+            }
+            else
+            {
+                _child01.parent = _child02.parent;
+                _child02.parent = _childParent;
+            }
 
             // After the swap, _child01 and _child02 refer to each other's original transforms, so
             // a second Reparent reverses the first.

@@ -118,6 +118,15 @@ namespace UnityEngine
             get => _parent;
             set
             {
+                // A parent that would make a cycle is refused, as the engine does.
+                for (Transform l_up = value; l_up != null; l_up = l_up._parent)
+                {
+                    if (l_up == this)
+                    {
+                        Debug.LogError("A transform can't be parented to itself or to one of its children.");
+                        return;
+                    }
+                }
                 Vector3 l_position = position;
                 Quaternion l_rotation = rotation;
                 _parent?.Children.Remove(this);
