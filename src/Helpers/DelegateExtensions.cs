@@ -17,14 +17,12 @@ namespace ElleLia.Helpers
             {
                 foreach (System.Delegate vMember in p_boolDelegate.GetInvocationList())
                 {
-                    var input = (BoolDelegateOperation)p_operation;
-
-                    if (input == BoolDelegateOperation.AllTrue)
+                    if (p_operation == BoolDelegateOperation.AllTrue)
                     {
                         if (!(bool)vMember.DynamicInvoke(p_obj))
                             return false;
                     }
-                    else if (input == BoolDelegateOperation.AllFalse)
+                    else if (p_operation == BoolDelegateOperation.AllFalse)
                     {
                         if ((bool)vMember.DynamicInvoke(p_obj))
                             return false;
@@ -41,14 +39,12 @@ namespace ElleLia.Helpers
             {
                 foreach (System.Delegate vMember in p_boolDelegate.GetInvocationList())
                 {
-                    var input = (BoolDelegateOperation)p_operation;
-
-                    if (input == BoolDelegateOperation.AllTrue)
+                    if (p_operation == BoolDelegateOperation.AllTrue)
                     {
                         if (!(bool)vMember.DynamicInvoke())
                             return false;
                     }
-                    else if (input == BoolDelegateOperation.AllFalse)
+                    else if (p_operation == BoolDelegateOperation.AllFalse)
                     {
                         if ((bool)vMember.DynamicInvoke())
                             return false;
@@ -67,14 +63,12 @@ namespace ElleLia.Helpers
             {
                 foreach (System.Delegate vMember in p_boolDelegate.GetInvocationList())
                 {
-                    var input = (BoolDelegateOperation)p_operation;
-
-                    if (input == BoolDelegateOperation.AllTrue)
+                    if (p_operation == BoolDelegateOperation.AllTrue)
                     {
                         if (!(bool)vMember.DynamicInvoke(p_args))
                             return false;
                     }
-                    else if (input == BoolDelegateOperation.AllFalse)
+                    else if (p_operation == BoolDelegateOperation.AllFalse)
                     {
                         if ((bool)vMember.DynamicInvoke(p_args))
                             return false;
@@ -97,9 +91,7 @@ namespace ElleLia.Helpers
             {
                 foreach (System.Delegate vMember in p_floatDelegate.GetInvocationList())
                 {
-                    var input = (MathDelegateOperation)p_operation;
-
-                    switch (input)
+                    switch (p_operation)
                     {
                         case MathDelegateOperation.Sum:
                             returnValue += (float)vMember.DynamicInvoke();
@@ -135,9 +127,7 @@ namespace ElleLia.Helpers
             {
                 foreach (System.Delegate vMember in p_floatDelegate.GetInvocationList())
                 {
-                    var input = (MathDelegateOperation)p_operation;
-
-                    switch (input)
+                    switch (p_operation)
                     {
                         case MathDelegateOperation.Sum:
                             returnValue += (float)vMember.DynamicInvoke(p_args);
@@ -170,9 +160,7 @@ namespace ElleLia.Helpers
             {
                 foreach (System.Delegate vMember in p_intDelegate.GetInvocationList())
                 {
-                    var input = (MathDelegateOperation)p_operation;
-
-                    switch (input)
+                    switch (p_operation)
                     {
                         case MathDelegateOperation.Sum:
                             returnValue += (int)vMember.DynamicInvoke();
@@ -203,9 +191,7 @@ namespace ElleLia.Helpers
             {
                 foreach (System.Delegate vMember in p_intDelegate.GetInvocationList())
                 {
-                    var input = (MathDelegateOperation)p_operation;
-
-                    switch (input)
+                    switch (p_operation)
                     {
                         case MathDelegateOperation.Sum:
                             returnValue += (int)vMember.DynamicInvoke(p_args);
@@ -253,9 +239,7 @@ namespace ElleLia.Helpers
             {
                 foreach (System.Delegate vMember in p_vector2Delegate.GetInvocationList())
                 {
-                    var input = (MathDelegateOperation)p_operation;
-
-                    switch (input)
+                    switch (p_operation)
                     {
                         case MathDelegateOperation.Sum:
                             vector2 += (Vector2)vMember.DynamicInvoke();
