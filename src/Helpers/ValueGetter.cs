@@ -20,8 +20,8 @@ namespace ElleLia.Helpers
 
             foreach (var obj in itemArray)
             {
-                if (obj is TSpecificItem)
-                    return obj as TSpecificItem;
+                if (obj is TSpecificItem item)
+                    return item;
             }
 
             if (p_throwError)

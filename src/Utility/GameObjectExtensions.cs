@@ -20,14 +20,11 @@ namespace ElleLia.Utility
             if (p_gameObject.transform.parent == null)
                 return p_gameObject.scene.name + @"/" + p_gameObject.name;
 
-
-
             return p_gameObject.transform.parent.gameObject.GetPathOnScene() + @"/" + p_gameObject.name;
         }
 
         public static GameObject EditorInstantiate(GameObject p_prefab, Vector3 p_position, Quaternion p_rotation, Transform p_parentTransform = null)
         {
-
             return UnityEngine.Object.Instantiate(p_prefab, p_position, p_rotation, p_parentTransform);
         }
     }

@@ -65,8 +65,7 @@ namespace ElleLia.Utility
 
         void Swap()
         {
-            Transform aux;
-            aux = _child01;
+            Transform aux = _child01;
             _child01 = _child02;
             _child02 = aux;
         }

@@ -9,7 +9,7 @@ namespace ElleLia.Utility
         public static GameObject CreateUiObject(string p_name, RectTransform p_parent)
         {
             // Adding RectTransform at creation keeps the object from receiving a plain Transform.
-            var gameObject = new GameObject(p_name, typeof(RectTransform)); ;
+            var gameObject = new GameObject(p_name, typeof(RectTransform));
             gameObject.transform.SetParent(p_parent);
             gameObject.transform.localPosition = Vector3.zero;
             return gameObject;
